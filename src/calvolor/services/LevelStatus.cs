@@ -1,0 +1,8 @@
+namespace calvolor.services {
+
+	public enum LevelStatus {
+		Closed,
+		Complited,
+		Opened
+	}
+}
