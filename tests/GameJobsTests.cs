@@ -104,7 +104,7 @@ public class GameJobsTests : GameTest
     public void EndLevelButtonsGoToNoStoredLevelRetryAndMenu()
     {
         StartLevel(6);
-        Play("tap Food", "wait 2.1");
+        Play("tap Justin", "wait 3.1");
         Assert.Contains("[Error] GET A SCENE NAME!!!", Play("tap Next"));
 
         string retry = Play("tap Retry", "wait 2", "screen");
