@@ -53,10 +53,6 @@ namespace UnityEngine
         internal SceneData _scene;
         internal Transform _transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

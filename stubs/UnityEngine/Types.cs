@@ -33,11 +33,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0);
-        }
     }
 
     public struct Vector3
@@ -281,8 +276,6 @@ namespace UnityEngine
 
     public enum AnimatorControllerParameterType
     {
-        Float = 1,
-        Int = 3,
         Bool = 4,
         Trigger = 9
     }
