@@ -127,7 +127,7 @@ namespace UnityEngine
             if (button && button.interactable) Guard(button.onClick.Invoke);
         }
 
-        /// <summary>Live objects in the listed scenes, in load order, then those kept across loads.</summary>
+        /// <summary>The live root objects of a scene, in the order they were made.</summary>
         public static IEnumerable<GameObject> Roots(SceneManagement.Scene scene)
         {
             return _objects.Where(o => o.Live && o.transform.parent == null && o._scene == scene._data).ToArray();
