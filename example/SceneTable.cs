@@ -72,17 +72,15 @@ public static class SceneTable
         property.SetValue(c, Parse(property.PropertyType, value, objects));
     }
 
-    /// <summary>"Target.Method,..." calls that public method on the target object's component.</summary>
+    /// <summary>"Target.Method" calls that public method on the target object's component.</summary>
     private static void Wire(UnityEvent unityEvent, string value, List<GameObject> objects)
     {
-        foreach (string call in value.Split(','))
-        {
-            int dot = call.LastIndexOf('.');
-            GameObject target = Named(call.Substring(0, dot), objects);
-            string method = call.Substring(dot + 1);
-            Component receiver = target.GetComponents<Component>().First(r => r.GetType().GetMethod(method, Type.EmptyTypes) != null);
-            unityEvent.AddListener(() => receiver.GetType().GetMethod(method, Type.EmptyTypes).Invoke(receiver, null));
-        }
+        int dot = value.LastIndexOf('.');
+        string method = value.Substring(dot + 1);
+        Component receiver = Named(value.Substring(0, dot), objects).GetComponents<Component>()
+            .First(r => r.GetType().GetMethod(method, Type.EmptyTypes) != null);
+        MethodInfo call = receiver.GetType().GetMethod(method, Type.EmptyTypes);
+        unityEvent.AddListener(() => call.Invoke(receiver, null));
     }
 
     private static object Parse(Type type, string value, List<GameObject> objects)
