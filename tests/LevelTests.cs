@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Jobs 6-12: each level's win from the start, then the rules its ways to lose rest on.</summary>
@@ -75,7 +76,9 @@ public class LevelTests : GameTest
     public void Level6LosesOnAFoodTapBeforeTheSpoon()
     {
         StartLevel(6);
-        AssertLost(Play("tap Food", "wait 2.1"));
+        string output = Play("tap Food", "tap Food", "wait 2.1");
+        AssertLost(output);
+        Assert.Single(Regex.Matches(output, "Defeat!"));
     }
 
     [Fact]
@@ -100,9 +103,10 @@ public class LevelTests : GameTest
     public void Level8IsWonByBushsSignThenArnold()
     {
         StartLevel(8);
-        string output = Play("swipe Bush", "wait 1", "tap Bush", "wait 1", "tap Arnold", "anim Arnold SoundI_llBeBack", "wait 2.1");
+        string output = Play("swipe Bush", "wait 1", "tap Bush", "wait 1", "tap Arnold", "tap Arnold", "anim Arnold SoundI_llBeBack", "wait 2.1");
         Assert.Contains("[Audio] play illBeBack", output);
         AssertWon(output, 8);
+        Assert.Single(Regex.Matches(output, "Victory!"));
     }
 
     [Fact]

@@ -61,6 +61,7 @@ namespace EvlaLin
         {
             if (_screenEnabled)
             {
+                _screenEnabled = false;
                 if (_spoonEnabled)
                 {
                     StartCoroutine(winLose());

@@ -91,6 +91,7 @@ namespace EvlaLin
                 }
                 else
                 {
+                    _screenEnabled = false;
                     _arnold.SetTrigger("Win");
                     yield return new WaitForSeconds(_arnWinTime);
                     Debug.Log("Win");
