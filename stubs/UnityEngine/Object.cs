@@ -82,11 +82,6 @@ namespace UnityEngine
             get { return !_destroyed && !_pending && !_transform.Root.gameObject._prefab; }
         }
 
-        internal SceneData Scene
-        {
-            get { return _transform.Root.gameObject._scene; }
-        }
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value) return;
