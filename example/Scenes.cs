@@ -54,7 +54,7 @@ public static class Scenes
         "      Scrollbar: Scrollbar",
         "    Back: Button onClick=UI.OnBackToGameClicked",
         "  -DonatePanel: PremiumPanelController",
-        "    DonateBuy: Image; Billing _onPurchased=UI.OnBuy; Button onClick=DonateBuy.Buy",
+        "    DonateBuy: Image; RectTransform anchoredPosition=0:-150; Billing _onPurchased=UI.OnBuy; Button onClick=DonateBuy.Buy",
         "      Shine: Shining _shiningPrefab=ShineSprite",
         "    BuyLabel: Image; LeanTweenBlinking toValue=0.2",
         "    Back: Button onClick=UI.OnDonateBack",

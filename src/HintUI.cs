@@ -79,7 +79,7 @@ public class HintUI : MonoBehaviour
         hintNumb = numb;
         // numb is 1-based; a value below 1 or past the list throws.
         var hint = HintData.GetHint(key)[numb - 1];
-        _closed.SetState(hint.IsOpened ? ClosedHintUI.State.Opened : ClosedHintUI.State.Enabled);
+        _closed.SetState(hint.IsOpened ? ClosedHintUI.State.Opened : ClosedHintUI.State.Closed);
         _opened.Text.text = hint.IsOpened ? hint.hint : string.Empty;
         NotifyStateChanged();
     }

@@ -17,11 +17,12 @@ public class LeanTweenBlinking : MonoBehaviour
     #region Unity API
 
     /// <summary>
-    /// Each enable starts a new chain.
+    /// An enable starts a chain unless the one from an earlier enable still runs.
     /// </summary>
     private void OnEnable()
     {
-        StartBlinking();
+        if (!LeanTween.isTweening(gameObject))
+            StartBlinking();
     }
 
     #endregion

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps one pooled instance per prefab and shows a random one at a time, never the same one twice
-/// in a row.
+/// in a row while there are two or more.
 /// </summary>
 public class MenuCharacterCreator : MonoBehaviour
 {
@@ -79,7 +79,7 @@ public class MenuCharacterCreator : MonoBehaviour
             {
                 _currentUnit.gameObject.SetActive(false);
                 CharacterHelloController c = _units[Random.Range(0, _units.Count)];
-                while (c == _currentUnit) c = _units[Random.Range(0, _units.Count)];
+                while (c == _currentUnit && _units.Count > 1) c = _units[Random.Range(0, _units.Count)];
                 _currentUnit = c;
                 _currentUnit.gameObject.SetActive(true);
             }

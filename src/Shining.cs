@@ -16,11 +16,12 @@ public class Shining : MonoBehaviour
         _shining.anchorMin = new Vector2(0.5f, 0.5f);
         _shining.anchorMax = new Vector2(0.5f, 0.5f);
         _shining.pivot = new Vector2(.5f, .5f);
-        // Tween is paused so the start point can be set via from before it runs.
+        // Tween is paused so the start point can be set via from before it runs. The corners are
+        // in this object's space, where the parent's centre sits at -localPosition.
         LTDescr b = LeanTween.moveLocal(_shining.gameObject,
-            new Vector3(transform.parent.position.x + transform.parent.GetComponent<RectTransform>().rect.width / 2,
-            transform.parent.position.y + transform.parent.GetComponent<RectTransform>().rect.height / 2), 3f).pause();
-        b.from = new Vector3(transform.parent.position.x - transform.parent.GetComponent<RectTransform>().rect.width / 2, transform.parent.position.y - transform.parent.GetComponent<RectTransform>().rect.height / 2);
+            new Vector3(-transform.localPosition.x + transform.parent.GetComponent<RectTransform>().rect.width / 2,
+            -transform.localPosition.y + transform.parent.GetComponent<RectTransform>().rect.height / 2), 3f).pause();
+        b.from = new Vector3(-transform.localPosition.x - transform.parent.GetComponent<RectTransform>().rect.width / 2, -transform.localPosition.y - transform.parent.GetComponent<RectTransform>().rect.height / 2);
         b.setLoopPingPong();
         b.resume();
     }

@@ -29,6 +29,11 @@ public class LeanTween : MonoBehaviour
         return Add(new LTDescr(gameObject, time, t.localEulerAngles, to, v => t.localEulerAngles = v));
     }
 
+    public static bool isTweening(GameObject gameObject)
+    {
+        return _tweens.Exists(t => t._target == gameObject);
+    }
+
     private static LTDescr Add(LTDescr tween)
     {
         if (!_runner)
@@ -57,7 +62,7 @@ public class LTDescr
 {
     public Vector3 from;
 
-    private readonly GameObject _target;
+    internal readonly GameObject _target;
     private readonly float _time;
     private readonly Vector3 _to;
     private readonly Action<Vector3> _apply;

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Assets.SimpleAndroidNotifications;
 using calvolor.services;
 using EvlaLin;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -138,8 +140,8 @@ public class GameJobsTests : GameTest
         StartLevel(4);
         string output = Play("tap Hint", "wait 0.1", "screen");
         Assert.Equal(4, output.Split('\n').Count(l => l.Trim() == "HintCard(Clone)"));
-        Assert.Single(output.Split('\n'), l => l.Contains("show non-skippable video"));
-        Assert.Equal(3, output.Split('\n').Count(l => l.Trim() == "Closed [closed]"));
+        Assert.DoesNotContain("non-skippable", output);
+        Assert.Equal(4, output.Split('\n').Count(l => l.Trim() == "Closed [closed]"));
         Assert.Equal(1200, Find<HorizontalLoyaoutContentScrollPnale>().GetComponent<RectTransform>().sizeDelta.x);
 
         Assert.DoesNotContain("non-skippable", Play("drag Closed 50", "wait 0.1"));
@@ -152,11 +154,11 @@ public class GameJobsTests : GameTest
         EngineHost.Tap(Program.Find("Closed", 2), new Vector2(0, 0));
         output = Play("wait 0.1", "screen");
         Assert.Single(output.Split('\n'), l => l.Contains("show non-skippable video"));
-        Assert.Equal(2, output.Split('\n').Count(l => l.Trim() == "Closed [closed]"));
+        Assert.Equal(3, output.Split('\n').Count(l => l.Trim() == "Closed [closed]"));
 
-        output = Play("drag Closed 5", "wait 0.1", "tap Closed 4", "wait 7.1", "screen");
+        output = Play("drag Closed 5", "wait 0.1", "tap Closed 2", "wait 7.1", "screen");
         Assert.Contains("show non-skippable video", output);
-        Assert.Contains("HintText \"Attach Merkel!\"", output);
+        Assert.Contains("HintText \"Stop Merkel by her assistant.\"", output);
     }
 
     [Fact]
@@ -214,6 +216,24 @@ public class GameJobsTests : GameTest
     }
 
     [Fact]
+    public async Task AMenuWithOneCharacterWalksItAgain()
+    {
+        EngineHost.RegisterScene("menu", () => SceneTable.Build(new[]
+        {
+            "Characters: MenuCharacterCreator _prefabs=Solo _points=0:0,3:0 _startPoint=-3:0",
+            "*Solo: Animator; CharacterHelloController",
+        }));
+        SceneManager.LoadSceneAsync("menu", LoadSceneMode.Additive);
+        Play("wait 4");
+        Transform unit = Find<CharacterHelloController>().transform;
+        Assert.True(unit.position.x > -1);
+
+        Task next = Task.Run(() => Play("wait 0.2"));
+        Assert.Same(next, await Task.WhenAny(next, Task.Delay(10000)));
+        Assert.True(unit.position.x < -2.5f);
+    }
+
+    [Fact]
     public void ShareSendsTheStoreLinkAndRateOpensTheMarket()
     {
         Start();
@@ -235,7 +255,9 @@ public class GameJobsTests : GameTest
         {
             alphas[i] = label.color.a;
             if (i == 3) Assert.Equal(50, shine.localPosition.x, 1.5);
+            if (i == 3) Assert.Equal(50, shine.localPosition.y, 1.5);
             if (i == 6) Assert.Equal(-50, shine.localPosition.x, 1.5);
+            if (i == 6) Assert.Equal(-50, shine.localPosition.y, 1.5);
             Play("wait 1");
         }
         Assert.Equal(new[] { 1, 0.2, 1, 0.2, 1, 0.2, 1 }, new[] { 0, 3, 6, 7, 8, 9, 10 }.Select(i => Math.Round(alphas[i], 1)));

@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using calvolor.services;
 using Xunit;
 
 /// <summary>Jobs 6-12: each level's win from the start, then the rules its ways to lose rest on.</summary>
@@ -48,6 +49,16 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void Level4ChargeEndingAfterMerkelGoesOutLeavesTheTapsOff()
+    {
+        StartLevel(4);
+        string output = Play("tap Merkel", "wait 2", "tap Merkel", "wait 4.5", "swipe Helpman", "wait 1.1", "tap Merkel", "wait 2.1");
+        Assert.Contains("Charge", output);
+        Assert.DoesNotContain("Victory", output);
+        AssertLost(output);
+    }
+
+    [Fact]
     public void Level5IsWonByPuttingMedvToSleepThenTurningTheLight()
     {
         StartLevel(5);
@@ -79,6 +90,14 @@ public class LevelTests : GameTest
         string output = Play("tap Food", "tap Food", "wait 2.1");
         AssertLost(output);
         Assert.Single(Regex.Matches(output, "Defeat!"));
+    }
+
+    [Fact]
+    public void Level6SpoonAndFoodMovesOutOfOrderDoNothing()
+    {
+        StartLevel(6);
+        Assert.DoesNotContain("Victory", Play("swipe Spoon", "wait 2.1", "swipe Food", "wait 1.1", "swipe Spoon", "wait 2.1"));
+        Assert.Equal(LevelStatus.Opened, Statuses[5]);
     }
 
     [Fact]

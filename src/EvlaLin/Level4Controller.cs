@@ -78,7 +78,8 @@ namespace EvlaLin
             yield return new WaitForSeconds(_chargeTime);
             Debug.Log("Charge");
             _helpmanCharged = true;
-            _screenEnabled = true;
+            // Input opens again only if Merkel has not started to go out meanwhile.
+            _screenEnabled = _helpmanCanCharge;
 
         }
 
@@ -166,8 +167,10 @@ namespace EvlaLin
 
         private IEnumerator playAnimationsExit()
         {
-            // Cleared first, so no tap can start finish or a second exit while the loss plays.
+            // Cleared first, so no tap or finished charge can start finish or a second exit while
+            // the loss plays.
             _screenEnabled = false;
+            _helpmanCanCharge = false;
             _merkel.SetTrigger("GoOut");
             // The same _exitTime is used for both waits, so the loss comes 2 × _exitTime after the
             // exit starts.

@@ -39,7 +39,8 @@ namespace EvlaLin
         private bool _spoonEnabled;
         private bool _screenEnabled = true;
         /// <summary>
-        /// Cleared by the spoon tap, so a tap on Justin loses only before that.
+        /// Cleared by the spoon tap, so a tap on Justin loses only before that, and the food moves
+        /// to the spoon only after it.
         /// </summary>
         private bool _justinEnabled = true;
 
@@ -95,7 +96,7 @@ namespace EvlaLin
 
         public void MoveFoodToSpoon()
         {
-            if (_screenEnabled)
+            if (_screenEnabled && !_justinEnabled)
             {
                 _screenEnabled = false;
                 StartCoroutine(win2());
@@ -105,7 +106,7 @@ namespace EvlaLin
 
         public void MoveSpoonToJustin()
         {
-            if (_screenEnabled)
+            if (_screenEnabled && _spoonEnabled)
             {
                 _screenEnabled = false;
                 StartCoroutine(win3());
