@@ -157,8 +157,7 @@ public class GameUIController : MonoBehaviour
             ActivePanel(GameUIStages.Off);
             // Everything from the third character on must parse as an integer, or Parse throws. A
             // value of 4 also shows the banner first.
-            string numberValStr = _nextSceneName.Substring(2);
-            int numberVal = Int32.Parse(numberValStr);
+            int numberVal = Int32.Parse(_nextSceneName.Substring(2));
             if (numberVal == 4)
             {
                 FindObjectOfType<AppodealADS>().showBanner();

@@ -188,7 +188,6 @@ public class HintUI : MonoBehaviour
     /// </summary>
     private float GetAngleInCircle(float angle)
     {
-        float aux = angle / 360;
-        return angle - Mathf.RoundToInt(aux) * 360;
+        return angle - Mathf.RoundToInt(angle / 360) * 360;
     }
 }

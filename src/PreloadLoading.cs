@@ -21,23 +21,17 @@ public class PreloadLoading : MonoBehaviour
         AsyncOperation operation1 = SceneManager.LoadSceneAsync("UI_Scene", LoadSceneMode.Additive);
         AsyncOperation operation2 = SceneManager.LoadSceneAsync("menu", LoadSceneMode.Additive);
 
-        float o1v = 0;
-        float o2v = 0;
-
         while (!operation1.isDone || !operation2.isDone)
         {
-
-            o1v = operation1.progress;
-            o2v = operation2.progress;
             // Averages both operations. Async progress stops at 0.9 until activation, so the bar
             // shows about 0.9 before finishing.
-            _load.fillAmount = (o1v / 2.0f) + (o2v / 2.0f);
+            _load.fillAmount = (operation1.progress / 2.0f) + (operation2.progress / 2.0f);
             yield return new WaitForEndOfFrame();
         }
 
         // The active scene is set only after both loads are done; GetSceneByName would not find an
         // unloaded scene.
-        AsyncOperation operation = SceneManager.UnloadSceneAsync("preloader");
+        SceneManager.UnloadSceneAsync("preloader");
 
         SceneManager.SetActiveScene(SceneManager.GetSceneByName("menu"));
     }
