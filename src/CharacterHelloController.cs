@@ -65,7 +65,7 @@ public class CharacterHelloController : MonoBehaviour
 
     private void OnEnable()
     {
-        InitDragonBones();
+        InitAnimator();
         // Superseded by the next assignment to _startPoint, whose z is used as is.
         transform.position = new Vector3(transform.position.x, transform.position.y, 0);
         transform.localScale = new Vector3(_scaleCoef, _scaleCoef, 1);
@@ -74,7 +74,7 @@ public class CharacterHelloController : MonoBehaviour
         StartCoroutine(CharacterCorutine());
     }
 
-    private void InitDragonBones()
+    private void InitAnimator()
     {
         _animator = GetComponent<Animator>();
     }

@@ -13,16 +13,16 @@ public class ChoseLevelController : MonoBehaviour {
 	private ConfigurationService _configurationService;
 	private GameUIController _gameUiController;
 	/// <summary>
-	/// Child order must match the status array: child i gets _statuses[i], so there must be at
+	/// Child order must match the status array: child i gets statuses[i], so there must be at
 	/// least as many statuses as children.
 	/// </summary>
 	void Start () {
 		_gameUiController = FindObjectOfType<GameUIController>();
 		_configurationService = ServiceManager.GetInstance().GetService<ConfigurationService>();
 
-		LevelStatus[] _statuses = _configurationService.LevelStatusesCtl;
+		LevelStatus[] statuses = _configurationService.LevelStatusesCtl;
 		for ( int i = 0; i < transform.childCount; i ++) {
-			transform.GetChild(i).GetComponent<ChoseLevelElement>().SetState(_statuses[i]);
+			transform.GetChild(i).GetComponent<ChoseLevelElement>().SetState(statuses[i]);
 		}
 	}
 	public void LevelChosed(string name) {

@@ -18,14 +18,14 @@ public class PreloadLoading : MonoBehaviour
 
     private IEnumerator Preload()
     {
-        AsyncOperation operation1 = SceneManager.LoadSceneAsync("UI_Scene", LoadSceneMode.Additive);
-        AsyncOperation operation2 = SceneManager.LoadSceneAsync("menu", LoadSceneMode.Additive);
+        AsyncOperation uiSceneLoad = SceneManager.LoadSceneAsync("UI_Scene", LoadSceneMode.Additive);
+        AsyncOperation menuLoad = SceneManager.LoadSceneAsync("menu", LoadSceneMode.Additive);
 
-        while (!operation1.isDone || !operation2.isDone)
+        while (!uiSceneLoad.isDone || !menuLoad.isDone)
         {
             // Averages both operations. Async progress stops at 0.9 until activation, so the bar
             // shows about 0.9 before finishing.
-            _load.fillAmount = (operation1.progress / 2.0f) + (operation2.progress / 2.0f);
+            _load.fillAmount = (uiSceneLoad.progress / 2.0f) + (menuLoad.progress / 2.0f);
             yield return new WaitForEndOfFrame();
         }
 

@@ -65,7 +65,7 @@ public class PreloaderUIController : MonoBehaviour, ISceneEvents
 
     IEnumerator IESyncAndShow(LoadSceneType type)
     {
-        float t1 = 0;
+        float timeFill = 0;
 
         while(true)
         {
@@ -74,10 +74,10 @@ public class PreloaderUIController : MonoBehaviour, ISceneEvents
             {
                 while (_load.fillAmount < 1)
                 {
-                    t1 += Time.deltaTime * 0.1f;
-                    // The bar is half load plus half unload, plus t1, which grows 0.1 per second.
+                    timeFill += Time.deltaTime * 0.1f;
+                    // The bar is half load plus half unload, plus timeFill, which grows 0.1 per second.
                     // With both at 0.9 the bar shows 0.9, and the last 0.1 takes about one second.
-                    _load.fillAmount = _loadVal / 2 + _unloadVal / 2 + t1;
+                    _load.fillAmount = _loadVal / 2 + _unloadVal / 2 + timeFill;
                     yield return new WaitForEndOfFrame();
                 }
 
