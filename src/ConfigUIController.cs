@@ -26,7 +26,7 @@ public class ConfigUIController : MonoBehaviour {
 
 				// Alpha 1 marks sound on, 0.4 marks it off; colour channels are kept.
 				_soundButton.color = new Color(_soundButton.color.r, _soundButton.color.g, _soundButton.color.b, _configurationService.SoundStatus ? 1 : .4f);
-				_musicButton.color = new Color(_musicButton.color.r, _musicButton.color.g, _musicButton.color.b, _configurationService.MusciStatus ? 1 : .4f);
+				_musicButton.color = new Color(_musicButton.color.r, _musicButton.color.g, _musicButton.color.b, _configurationService.MusicStatus ? 1 : .4f);
 		}
 
 		/// <summary>
@@ -38,8 +38,8 @@ public class ConfigUIController : MonoBehaviour {
 		}
 
 		public void OnMusicClick() {
-			_configurationService.MusciStatus = !_configurationService.MusciStatus;
-			_musicButton.color = new Color(_musicButton.color.r, _musicButton.color.g, _musicButton.color.b, _configurationService.MusciStatus ? 1 : .4f);
+			_configurationService.MusicStatus = !_configurationService.MusicStatus;
+			_musicButton.color = new Color(_musicButton.color.r, _musicButton.color.g, _musicButton.color.b, _configurationService.MusicStatus ? 1 : .4f);
 		}
 
 }

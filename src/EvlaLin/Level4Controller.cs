@@ -68,11 +68,11 @@ namespace EvlaLin
             {
                 _screenEnabled = false;
                 Debug.Log("HelpmanIsSweeping() !");
-                StartCoroutine(chsarging());
+                StartCoroutine(charging());
             }
         }
 
-        IEnumerator chsarging()
+        IEnumerator charging()
         {
             _helpman.SetTrigger("Charge");
             yield return new WaitForSeconds(_chargeTime);

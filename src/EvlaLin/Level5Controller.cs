@@ -67,7 +67,7 @@ namespace EvlaLin
                 _lightEnabled = false;
                 _lightBroken = true;
                 _medv.SetTrigger("LightBreak");
-                StartCoroutine(lightBrking());
+                StartCoroutine(lightBreaking());
             }
         }
 
@@ -111,7 +111,7 @@ namespace EvlaLin
 
         }
 
-        IEnumerator lightBrking()
+        IEnumerator lightBreaking()
         {
             yield return new WaitForSeconds(_loseLightBrakeTime);
             _audioService.PlaySound(false, _audioClips[1].name, false, _audioClips[1]);

@@ -49,7 +49,7 @@ namespace calvolor.services {
 		/// The new track replaces the one before; nothing plays while music is off.
 		/// </summary>
 		private void PlayMusic(AudioClip clip) {
-			if (!Configuration.MusciStatus) {
+			if (!Configuration.MusicStatus) {
 				return;
 			}
 			AudioSource source = GetSource(MusicSourceName);

@@ -47,7 +47,7 @@ namespace calvolor.services {
 			set { PlayerPrefs.SetInt(SoundStatusKey, value ? 1 : 0); }
 		}
 
-		public bool MusciStatus {
+		public bool MusicStatus {
 			get { return PlayerPrefs.GetInt(MusicStatusKey, 1) == 1; }
 			set { PlayerPrefs.SetInt(MusicStatusKey, value ? 1 : 0); }
 		}
