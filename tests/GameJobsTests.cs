@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-5 and 13-20, played through the example's scenes and commands.</summary>
+/// <summary>The game outside the levels, played through the example's scenes and commands.</summary>
 public class GameJobsTests : GameTest
 {
     [Fact]

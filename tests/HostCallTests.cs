@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21: parts that their host calls, each run by that call.</summary>
+/// <summary>Parts that their host calls, each run by that call.</summary>
 public class HostCallTests : GameTest
 {
     public class Character : CharacterDragonBones

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using calvolor.services;
 using Xunit;
 
-/// <summary>Jobs 6-12: each level's win from the start, then the rules its ways to lose rest on.</summary>
+/// <summary>Each level's win from the start, then the rules its ways to lose rest on.</summary>
 public class LevelTests : GameTest
 {
     [Fact]
