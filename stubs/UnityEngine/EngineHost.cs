@@ -289,29 +289,28 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Deactivation: OnDisable, and the object's coroutines end.</summary>
         private static void Sleep(Behaviour b)
+        {
+            Disable(b);
+            if (b is MonoBehaviour mb) mb.StopAllCoroutines();
+        }
+
+        private static void Disable(Behaviour b)
         {
             if (b._onEnabled)
             {
                 b._onEnabled = false;
                 Call(b, "OnDisable");
             }
-            if (b is MonoBehaviour mb) mb.StopAllCoroutines();
         }
 
+        /// <summary>Only disabled, a behaviour's coroutines go on.</summary>
         internal static void EnabledChanged(Behaviour b)
         {
-            if (!b.gameObject.Live || !b.gameObject.activeInHierarchy || !b._awoken) return;
-            if (b.enabled && !b._onEnabled)
-            {
-                b._onEnabled = true;
-                Call(b, "OnEnable");
-            }
-            else if (!b.enabled && b._onEnabled)
-            {
-                b._onEnabled = false;
-                Call(b, "OnDisable");
-            }
+            if (!b.gameObject.Live || !b._awoken) return;
+            if (b.enabled) Wake(b);
+            else Disable(b);
         }
 
         internal static void Destroy(Object obj)

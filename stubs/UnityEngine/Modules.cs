@@ -113,7 +113,7 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
-            SceneData scene = EngineHost._scenes.Find(s => s._name == sceneName);
+            SceneData scene = GetSceneByName(sceneName)._data;
             if (scene == null)
             {
                 Debug.LogError("Scene to unload is invalid");
